@@ -1,0 +1,43 @@
+using Siemens.Automation.CommonServices;
+using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common;
+using System;
+
+namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
+{
+    /// <summary>
+    /// Command target, which opens the provider configuration view. with its tabs having the main configuration task
+    /// </summary>
+    public class WinccuaProviderConfigCommandTarget : CommandTargetBase
+    {
+        /// <summary>
+        /// Name of the WinCC UA provider configuration view
+        /// </summary>
+        private const string m_WinCCUAProviderConfigView = "WinCCUA Provider Configuration View";
+
+        /// <summary>
+        /// Is called when a command is invoked.
+        /// </summary>
+        /// <param name="command">Command which invoked this command target</param>
+        /// <returns>
+        /// A command result object with interpreted data
+        /// </returns>
+        public override CommandResult Execute(ICommand command)
+        {
+            if (command == null)
+            {
+                throw new ArgumentNullException("command");
+            }
+
+            CommandResult commandResult = new CommandResult(CommandReturnCodes.Unexecuted);
+
+            switch (command.CommandID)
+            {
+                case "Application.EditObject":
+                    LoadConfigurationView(command, ref commandResult, "Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderView", m_WinCCUAProviderConfigView, true);
+                    break;
+            }
+
+            return commandResult;
+        }
+    }
+}
