@@ -180,7 +180,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                             Convert.ToString(ctrl.ColumnsComboLocalAdap.PropertyValue, CommonConstants.FormatProviderCultureInfo);
 
                     if (ctrl.DataTypeComboAdap != null && propertyContainer[IDataType.DATATYPE] != null)
-                        propertyContainer[IDataType.DATATYPE].PropertyValue = ctrl.DataTypeComboAdap;
+                        propertyContainer[IDataType.DATATYPE].PropertyValue = ctrl.DataTypeComboAdap.PropertyValue;
 
                     if (propertyContainer[ActiveConsumerProperty] != null)
                         propertyContainer[ActiveConsumerProperty].PropertyValue = ActiveConsumerView.DataPoint;
