@@ -12,14 +12,8 @@ namespace Siemens.Automation.ObjectFrame
     [Flags]
     public enum GetLinkedObjectsFlags
     {
-        /// <summary>No flags.</summary>
-        None = 0,
-        /// <summary>Follows the link of the object itself.</summary>
-        Direct = 1,
-        /// <summary>Includes the target of the link.</summary>
-        Target = 2,
-        /// <summary>Includes objects that are loaded on demand.</summary>
-        Load = 8
+        /// <summary>No flags; the connector passes its own combination, which the stand-in does not read.</summary>
+        None = 0
     }
 
     /// <summary>

@@ -17,11 +17,6 @@ namespace WinCCUA.Tests
     {
         private readonly Host m_Host = NewHost();
 
-        private string Name(ICoreObject coreObject)
-        {
-            return SampleProject.Get<ICoreAttributes>(coreObject).Name;
-        }
-
         private bool DeletePossible
         {
             get { return SampleProject.Get<IDeleteStatement>(m_Host.Project.ConsumerConfig).DeletePossible; }

@@ -41,6 +41,12 @@ namespace WinCCUA.Tests
             return found;
         }
 
+        /// <summary>The name of a core object.</summary>
+        internal static string Name(Siemens.Automation.ObjectFrame.ICoreObject coreObject)
+        {
+            return SampleProject.Get<Siemens.Automation.ObjectFrame.ICoreAttributes>(coreObject).Name;
+        }
+
         /// <summary>Types into a text box and leaves it, as a user does.</summary>
         internal static void Type(TextBox textBox, string text)
         {
