@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.XPath;
@@ -95,10 +96,16 @@ namespace WinCCUA.Example
                     root.AppendChild(element);
                 }
             }
-            using (StringWriter writer = new StringWriter())
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            settings.Encoding = new UTF8Encoding(false);
+            using (MemoryStream stream = new MemoryStream())
             {
-                doc.Save(writer);
-                return writer.ToString();
+                using (XmlWriter writer = XmlWriter.Create(stream, settings))
+                {
+                    doc.Save(writer);
+                }
+                return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
 
