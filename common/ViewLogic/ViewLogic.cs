@@ -6,6 +6,7 @@ using Siemens.Automation.Basics.DataBinding;
 using Siemens.Automation.UI.Common;
 using Siemens.Automation.UI.Controls;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common;
+using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Utilities;
 
 namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ViewLogic
 {
@@ -152,6 +153,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ViewLogic
                 comboBox.Items.Add(item);
             }
             return comboBox;
+        }
+
+        /// <summary>
+        /// Creates the drop-down list of the data type names of ServerConnectionManager.DataTypeList.
+        /// </summary>
+        internal static ComboBox CreateDataTypeComboBox()
+        {
+            return CreateComboBox(ServerConnectionManager.SingletonInstance.DataTypeList().Values, ComboBoxStyle.DropDownList);
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views
         {
             this.HeadingLabel = new Siemens.Automation.UI.Controls.Label();
             this.ColumnNameTextBox = new Siemens.Automation.UI.Controls.TextBox();
-            this.DataTypeComboBox = ViewLayout.CreateComboBox(ServerConnectionManager.SingletonInstance.DataTypeList().Values, ComboBoxStyle.DropDownList);
+            this.DataTypeComboBox = ViewLayout.CreateDataTypeComboBox();
             this.SuspendLayout();
             this.HeadingLabel.Location = new System.Drawing.Point(12, 12);
             this.HeadingLabel.Size = new System.Drawing.Size(547, 18);

@@ -117,7 +117,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views
         private void InitializeComponent()
         {
             this.ColumnComboBox = ViewLayout.CreateComboBox(new string[0], ComboBoxStyle.DropDown);
-            this.DataTypeComboBox = ViewLayout.CreateComboBox(ServerConnectionManager.SingletonInstance.DataTypeList().Values, ComboBoxStyle.DropDownList);
+            this.DataTypeComboBox = ViewLayout.CreateDataTypeComboBox();
             this.SuspendLayout();
             ViewLayout.AddRow(this, "Column of the WHERE condition:", this.ColumnComboBox, 0);
             ViewLayout.AddRow(this, "Data type:", this.DataTypeComboBox, 1);

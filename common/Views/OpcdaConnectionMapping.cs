@@ -72,7 +72,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views
         private void InitializeComponent()
         {
             this.ItemIdTextBox = new Siemens.Automation.UI.Controls.TextBox();
-            this.DataTypeComboBox = ViewLayout.CreateComboBox(ServerConnectionManager.SingletonInstance.DataTypeList().Values, ComboBoxStyle.DropDownList);
+            this.DataTypeComboBox = ViewLayout.CreateDataTypeComboBox();
             this.ArrayCheckBox = new Siemens.Automation.UI.Controls.CheckBox();
             this.SuspendLayout();
             this.ArrayCheckBox.Tag = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IArrayType.ArrayType";
