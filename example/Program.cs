@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using Siemens.Automation.Basics.DataBinding;
 using Siemens.Automation.ObjectFrame;
+using Siemens.Automation.ObjectFrame.Events;
 
 namespace WinCCUA.Example
 {
@@ -22,8 +23,17 @@ namespace WinCCUA.Example
             }
             if (args.Length == 2 && args[0] == "import")
             {
-                Console.Write(IdbXml.Export(IdbXml.Import(File.ReadAllText(args[1]))));
-                return 0;
+                try
+                {
+                    Console.Write(IdbXml.Export(IdbXml.Import(File.ReadAllText(args[1]))));
+                    return 0;
+                }
+                catch (Exception exception)
+                {
+                    Console.Error.WriteLine("error: " + exception.Message
+                        + (exception.InnerException != null ? ": " + exception.InnerException.Message : string.Empty));
+                    return 1;
+                }
             }
             if (args.Length > 0)
             {
@@ -72,6 +82,17 @@ namespace WinCCUA.Example
             TreeNode node = new TreeNode(Convert.ToString(name.PropertyValue));
             node.Tag = coreObject;
             name.PropertyChanged += (sender, e) => node.Text = Convert.ToString(name.PropertyValue);
+            ((ICoreObjectEvents)coreObject).LinkDeletedEvent += (sender, e) =>
+            {
+                foreach (TreeNode child in node.Nodes)
+                {
+                    if (child.Tag == e.CoreObject)
+                    {
+                        node.Nodes.Remove(child);
+                        break;
+                    }
+                }
+            };
             foreach (ICoreObject child in (ICoreObjectCollection)coreObject)
             {
                 node.Nodes.Add(CreateNode(child));

@@ -42,9 +42,9 @@ namespace WinCCUA.Example
             DeleteConnection = ConsumerConnection("660 (Delete)");
             ConnectionList = new CoreObject(Configuration, "Connections");
             Configuration.AddLink("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.ConnectionList", ConnectionList);
-            Join(SqlConnection, MappingConnection);
-            Join(OpcConnection, WhereConnection);
-            Join(SqlConnection, DeleteConnection);
+            AddConnection(MappingConnection);
+            AddConnection(WhereConnection);
+            AddConnection(DeleteConnection);
             if (withValues)
             {
                 SetValues();
@@ -123,10 +123,9 @@ namespace WinCCUA.Example
                 new WinccuaConsumerConnnectionCommandTarget());
         }
 
-        private void Join(ICoreObject provider, ICoreObject consumer)
+        private void AddConnection(ICoreObject consumer)
         {
             IConnectionData connection = Get<IConnectionData>(new CoreObject(ConnectionList, "Connection", typeof(IConnectionData)));
-            connection.ProviderConnectionType = provider;
             connection.ConsumerConnectionType = consumer;
         }
 

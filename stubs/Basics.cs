@@ -99,8 +99,6 @@ namespace Siemens.Automation.Basics.DataBinding
     /// </summary>
     public enum PropertyChangedReason
     {
-        /// <summary>The reason is not known.</summary>
-        Unknown,
         /// <summary>The value changed.</summary>
         ValueChanged
     }
@@ -124,9 +122,6 @@ namespace Siemens.Automation.Basics.DataBinding
 
         /// <summary>The value.</summary>
         object PropertyValue { get; set; }
-
-        /// <summary>The type of the value.</summary>
-        Type PropertyType { get; }
 
         /// <summary>Whether the value can be edited.</summary>
         bool Enable { get; }

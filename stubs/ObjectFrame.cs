@@ -12,8 +12,6 @@ namespace Siemens.Automation.ObjectFrame
     [Flags]
     public enum GetLinkedObjectsFlags
     {
-        /// <summary>No flags; the connector passes its own combination, which the stand-in does not read.</summary>
-        None = 0
     }
 
     /// <summary>

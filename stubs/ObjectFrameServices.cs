@@ -189,9 +189,7 @@ namespace Siemens.Automation.ObjectFrameServices
             EventHandler<PropertyAdapterUpdateEventArgs> listeners;
             if (m_Listeners.TryGetValue(key, out listeners) && listeners != null)
             {
-                PropertyAdapterUpdateEventArgs e = new PropertyAdapterUpdateEventArgs(true, false);
-                e.PropertyChangedReason = PropertyChangedReason.ValueChanged;
-                listeners(new AttributeAdapter(this, key), e);
+                listeners(new AttributeAdapter(this, key), new PropertyAdapterUpdateEventArgs(true, false));
             }
         }
 
@@ -238,11 +236,6 @@ namespace Siemens.Automation.ObjectFrameServices
         {
             get { return m_Owner.GetValue(m_Key); }
             set { m_Owner.SetValue(m_Key, value); }
-        }
-
-        public Type PropertyType
-        {
-            get { return m_Owner.PropertyTypeOf(m_Key); }
         }
 
         public bool Enable

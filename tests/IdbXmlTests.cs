@@ -2,6 +2,7 @@ using System.Xml;
 using Siemens.Automation.ObjectFrame;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
+using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views;
 using Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common;
 using WinCCUA.Example;
 using Xunit;
@@ -119,6 +120,7 @@ namespace WinCCUA.Tests
             Assert.Null(m_GetXmls.GetProviderConnectionXmlNode(m_Project.MappingConnection));
             Assert.Null(m_GetXmls.GetConsumerConnectionXmlNode(m_Project.SqlConnection));
             Assert.Null(m_GetXmls.GetConsumerSettingsXmlNode(m_Project.ProviderConfig));
+            Assert.Null(WhereStatement.WriteWhereStatementXmlNode(m_Project.SqlConnection, "Orders"));
             Assert.False(m_SetXmls.SetConsumerSettingsCoreObject(m_Project.Settings, Node("<GroupSQLConsumerSetting/>")));
 
             Assert.Throws<IdbcsException>(() => m_SetXmls.SetProviderConnectionCoreObject(m_Project.SqlConnection,

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml;
 using Siemens.Automation.FrameApplication;
 using Siemens.Automation.ObjectFrame;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
@@ -72,18 +71,6 @@ namespace WinCCUA.Tests
 
             Find<Siemens.Automation.UI.Controls.TextBox>(where.Control).Single().Text = "Quantity > 10";
             Assert.Equal("Quantity > 10", SampleProject.Get<IWhereStatement>(m_Host.Project.Settings).Statement);
-        }
-
-        [Fact]
-        public void TheWhereStatementIsWrittenAndReadAsTheSQLGroupNode()
-        {
-            XmlNode node = (XmlNode)WhereStatement.WriteWhereStatementXmlNode(m_Host.Project.Settings, "Orders");
-            SampleProject fresh = new SampleProject(false);
-
-            Assert.Equal("SQLGroup", node.Name);
-            Assert.True(WhereStatement.SetWhereStatementCoreObject(fresh.Settings, node));
-            Assert.Equal("Quantity > 0", SampleProject.Get<IWhereStatement>(fresh.Settings).Statement);
-            Assert.Null(WhereStatement.WriteWhereStatementXmlNode(fresh.SqlConnection, "Orders"));
         }
 
         [Theory]

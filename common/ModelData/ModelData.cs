@@ -185,9 +185,6 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData
     /// <summary>A connection of the connection list.</summary>
     public interface IConnectionData
     {
-        /// <summary>The provider connection it joins.</summary>
-        ICoreObject ProviderConnectionType { get; set; }
-
         /// <summary>The consumer connection it joins.</summary>
         ICoreObject ConsumerConnectionType { get; set; }
     }
