@@ -139,6 +139,13 @@ namespace WinCCUA.Tests
             Assert.Equal("PLANT07\\WinCC", builder.DataSource);
             Assert.Equal(expectedPassword, builder.Password);
             Assert.Equal("Data Source=PLANT07\\WinCC;Integrated Security=False;User ID=idb;Password=********", Find<TextBox>(view).First().Text);
+
+            Find<TextBox>(Find<ServerConfiguration>(view).Single())[1].Text = "operator";
+
+            builder = new SqlConnectionStringBuilder(Data(m_Host.Project.ConsumerConfig).ConnectionStr);
+            Assert.Equal("PLANT07\\WinCC", builder.DataSource);
+            Assert.Equal("operator", builder.UserID);
+            Assert.Equal(expectedPassword, builder.Password);
         }
     }
 }

@@ -65,6 +65,7 @@ namespace WinCCUA.Tests
             Assert.Equal("Date (VT_DATE)", SampleProject.Get<IDataType>(m_Host.Project.WhereConnection).DataType);
             Assert.Equal(ActiveConsumerView.DataPoint, SampleProject.Get<IActiveConsumer>(m_Host.Project.WhereConnection).ActiveConsumer);
             Assert.Equal(expectedName, Name(m_Host.Project.WhereConnection));
+            Assert.Null(Record.Exception(() => where.ViewFrame = null));
         }
 
         [Fact]

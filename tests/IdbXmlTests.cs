@@ -121,6 +121,7 @@ namespace WinCCUA.Tests
             Assert.Null(m_GetXmls.GetConsumerConnectionXmlNode(m_Project.SqlConnection));
             Assert.Null(m_GetXmls.GetConsumerSettingsXmlNode(m_Project.ProviderConfig));
             Assert.Null(WhereStatement.WriteWhereStatementXmlNode(m_Project.SqlConnection, "Orders"));
+            Assert.Equal(string.Empty, ((XmlNode)m_GetXmls.GetProviderSettingsXmlNode(m_Project.ProviderConfig)).SelectSingleNode("TableName").InnerText);
             Assert.False(m_SetXmls.SetConsumerSettingsCoreObject(m_Project.Settings, Node("<GroupSQLConsumerSetting/>")));
 
             Assert.Throws<IdbcsException>(() => m_SetXmls.SetProviderConnectionCoreObject(m_Project.SqlConnection,

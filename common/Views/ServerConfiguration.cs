@@ -161,6 +161,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views
                 builder.Password = current == null ? string.Empty : current.Password;
                 typed = builder.ConnectionString;
             }
+            // the fields take the typed values; the typed string, written last, is the one that stays
+            if (builder != null)
+            {
+                UserTextBox.Text = builder.UserID;
+                PasswordTextBox.Text = builder.Password;
+                m_WindowsAuthenticationAdapter.PropertyValue = builder.IntegratedSecurity;
+                m_ServerNameAdapter.PropertyValue = builder.DataSource;
+            }
             m_ConnectionStrAdapter.PropertyValue = typed;
         }
 

@@ -82,7 +82,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                         //Check if OPC Link is selected
                         if (Convert.ToBoolean(coreAttribContainer[NamingConstants.IOPCConnectionIsOPCConnection].PropertyValue, CultureInfo.CreateSpecificCulture("en-US")))
                         {
-                            if (BaseViewFrame.CanActivate)
+                            if (BaseViewFrame != null && BaseViewFrame.CanActivate)
                             {
                                 BaseViewFrame.Activate(true);
                             }

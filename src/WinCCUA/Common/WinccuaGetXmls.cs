@@ -77,7 +77,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
             if (providerCoreObject == null)
                 throw new ArgumentNullException("providerCoreObject");
 
-            if (providerCoreObject == null && (providerCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) == null))
+            if (providerCoreObject == null || (providerCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) == null))
                 return null;
 
             try
@@ -127,7 +127,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
             if (consumerCoreObject == null)
                 throw new ArgumentNullException("consumerCoreObject");
 
-            if (consumerCoreObject == null && (consumerCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) == null))
+            if (consumerCoreObject == null || (consumerCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) == null))
                 return null;
 
             try
@@ -225,7 +225,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     triggerGroup.AppendChild(triggerGroupCondition);
                 }
 
-                XmlNode whereStatement = WhereStatement.WriteWhereStatementXmlNode(settingsCoreObject, tableName.Table) as XmlNode;
+                XmlNode whereStatement = WhereStatement.WriteWhereStatementXmlNode(settingsCoreObject, tableName != null ? tableName.Table : String.Empty) as XmlNode;
                 if (whereStatement != null)
                 {
                     whereStatement = doc.ImportNode(whereStatement, true);

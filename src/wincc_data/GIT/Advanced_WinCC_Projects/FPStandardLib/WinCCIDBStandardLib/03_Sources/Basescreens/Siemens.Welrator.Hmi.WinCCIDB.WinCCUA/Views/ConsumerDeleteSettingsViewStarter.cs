@@ -83,7 +83,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 IPropertyContainer propertyContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject);
                 if (propertyContainer != null && propertyContainer[ActiveConsumerProperty] != null && (ActiveConsumerView)(propertyContainer[ActiveConsumerProperty].PropertyValue) == ActiveConsumerView.Delete)
                 {
-                    if (BaseViewFrame.CanActivate)
+                    if (BaseViewFrame != null && BaseViewFrame.CanActivate)
                         BaseViewFrame.Activate(true);
                 }
                 //Register for the Visible Changed event of ViewFrame
@@ -184,7 +184,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             if (BaseViewFrame != null && BaseViewFrame.Visible && ViewUserControl is WinccuaConsumerConnectionDelete)
             {
                 bool bIsConnectionAvail = false;
-                ICoreObject consumerSettingsCoreObj = BaseCoreObject.GetParent();
+                ICoreObject consumerSettingsCoreObj = BaseCoreObject != null ? BaseCoreObject.GetParent() : null;
                 ICoreObjectCollection connectionList = CommonHelper.SingletonInstance.ConnectionsFromSettings(consumerSettingsCoreObj);
 
                 ICoreObject dataPointcoreObj = null;

@@ -81,7 +81,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 IPropertyContainer propertyContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject);
                 if (propertyContainer != null && propertyContainer[ActiveConsumerProperty] != null && (ActiveConsumerView)(propertyContainer[ActiveConsumerProperty].PropertyValue) == ActiveConsumerView.DataPoint)
                 {
-                    if (BaseViewFrame.CanActivate)
+                    if (BaseViewFrame != null && BaseViewFrame.CanActivate)
                         BaseViewFrame.Activate(true);
                 }
                 //Register for the Visible Changed event of ViewFrame
