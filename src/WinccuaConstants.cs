@@ -324,8 +324,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA
         /// </summary>
         internal static ICoreObject CheckDeleteinConnectionList(ICoreObjectCollection connectionLists, ref bool isDelete)
         {
-            ICoreObject DeleteList = null;
-            ICoreObject CommonConfig = null;
+            ICoreObject deleteConnection = null;
+            ICoreObject consumerConfig = null;
 
             bool isActiveConsumer = false;
             if (connectionLists != null)
@@ -334,31 +334,31 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA
                 {
                     if (item != null && item.GetAttributeSet(typeof(IConnectionData), false) != null)
                     {
-                        ICoreObject ConsumerConnectionType = (item.GetAttributeSet(typeof(IConnectionData), false) as IConnectionData).ConsumerConnectionType;
+                        ICoreObject consumerConnection = (item.GetAttributeSet(typeof(IConnectionData), false) as IConnectionData).ConsumerConnectionType;
 
 
-                        if (ConsumerConnectionType != null && ConsumerConnectionType.GetAttributeSet(typeof(IActiveConsumer), false) != null)
+                        if (consumerConnection != null && consumerConnection.GetAttributeSet(typeof(IActiveConsumer), false) != null)
                         {
 
-                            isActiveConsumer = (ConsumerConnectionType.GetAttributeSet(typeof(IActiveConsumer), false) as IActiveConsumer).ActiveConsumer == ActiveConsumerView.CheckBox;
+                            isActiveConsumer = (consumerConnection.GetAttributeSet(typeof(IActiveConsumer), false) as IActiveConsumer).ActiveConsumer == ActiveConsumerView.CheckBox;
                             if (isActiveConsumer)
                             {
-                                CommonConfig = CommonHelper.SingletonInstance.ConsumerConfigFromConsumerConnection(ConsumerConnectionType.GetParent());
-                                if (CommonConfig != null && CommonConfig.GetAttributeSet(typeof(IDeleteStatement), false) != null)
+                                consumerConfig = CommonHelper.SingletonInstance.ConsumerConfigFromConsumerConnection(consumerConnection.GetParent());
+                                if (consumerConfig != null && consumerConfig.GetAttributeSet(typeof(IDeleteStatement), false) != null)
                                 {
-                                    isDelete = (CommonConfig.GetAttributeSet(typeof(IDeleteStatement), false) as IDeleteStatement).DeletePossible;
+                                    isDelete = (consumerConfig.GetAttributeSet(typeof(IDeleteStatement), false) as IDeleteStatement).DeletePossible;
                                 }
                             }
                         }
                         if (isDelete)
                         {
-                            DeleteList = item;
+                            deleteConnection = item;
                             break;
                         }
                     }
                 }
             }
-            return DeleteList;
+            return deleteConnection;
         }
 
         #endregion

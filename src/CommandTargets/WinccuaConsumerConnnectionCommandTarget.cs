@@ -51,9 +51,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
         /// <param name="commandResult">The command result.</param>
         private void LoadWinCCUAConsConnView(ICommand command, ref CommandResult commandResult)
         {
-            ICoreObject consumerConfig = CommandHelper.GetSingleCommandObject<ICoreObject>(command);
+            ICoreObject consumerConnection = CommandHelper.GetSingleCommandObject<ICoreObject>(command);
 
-            if (consumerConfig == null)
+            if (consumerConnection == null)
             {
                 throw new AutomationException(
                     string.Format(CultureInfo.CreateSpecificCulture("en-US"), "Command '{0}' must contain a command object of type '{1}'.", command.CommandID, typeof(ICoreObject)));
@@ -61,9 +61,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
 
             IEditorFrameGroup view = command.Arguments["EditorFrameGroup"] as IEditorFrameGroup;
 
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerMappingTableView", consumerConfig);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerWhereStatementView", consumerConfig);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerDeleteSettingsView", consumerConfig);
+            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerMappingTableView", consumerConnection);
+            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerWhereStatementView", consumerConnection);
+            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerDeleteSettingsView", consumerConnection);
 
             commandResult.ReturnCode = CommandReturnCodes.Success;
         }

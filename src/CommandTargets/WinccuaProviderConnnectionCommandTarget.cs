@@ -48,18 +48,18 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
         /// <param name="commandResult">The command result.</param>
         private void LoadWinCCUAProvConnView(ICommand command, ref CommandResult commandResult)
         {
-            ICoreObject logConfig = CommandHelper.GetSingleCommandObject<ICoreObject>(command);
+            ICoreObject providerConnection = CommandHelper.GetSingleCommandObject<ICoreObject>(command);
 
-            if (logConfig == null)
+            if (providerConnection == null)
             {
                 throw new AutomationException(
                     string.Format(CultureInfo.CreateSpecificCulture("en-US"), "Command '{0}' must contain a command object of type '{1}'.", command.CommandID, typeof(ICoreObject)));
             }
 
             IEditorFrameGroup view = command.Arguments["EditorFrameGroup"] as IEditorFrameGroup;
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderMappingTableView", logConfig);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderWhereStatementView", logConfig);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderOPCItemsView", logConfig);
+            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderMappingTableView", providerConnection);
+            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderWhereStatementView", providerConnection);
+            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderOPCItemsView", providerConnection);
 
             commandResult.ReturnCode = CommandReturnCodes.Success;
 

@@ -302,8 +302,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     XmlElement dataDesc = null;
                     XmlElement dataColumn = null;
 
-                    XmlElement dataType1 = doc.CreateElement("DataType");
-                    dataType1.InnerText = ServerConnectionManager.SingletonInstance.DataTypeInteger(dataType.DataType).ToString(CultureInfo.CreateSpecificCulture("en-US"));
+                    XmlElement dataTypeAttr = doc.CreateElement("DataType");
+                    dataTypeAttr.InnerText = ServerConnectionManager.SingletonInstance.DataTypeInteger(dataType.DataType).ToString(CultureInfo.CreateSpecificCulture("en-US"));
 
                     if (Convert.ToBoolean(opcConnection.IsOPCConnection, CultureInfo.CreateSpecificCulture("en-US")))
                     {
@@ -311,7 +311,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                         dataDesc = doc.CreateElement("DataDescProviderDA");
                         if (Convert.ToBoolean(arrayType.ArrayType, CultureInfo.CreateSpecificCulture("en-US")))
                         {
-                            dataType1.InnerText = (m_ArrayDataTypeValue + Convert.ToInt16(dataType1.InnerText, CultureInfo.CreateSpecificCulture("en-US"))).ToString(CultureInfo.CreateSpecificCulture("en-US"));
+                            dataTypeAttr.InnerText = (m_ArrayDataTypeValue + Convert.ToInt16(dataTypeAttr.InnerText, CultureInfo.CreateSpecificCulture("en-US"))).ToString(CultureInfo.CreateSpecificCulture("en-US"));
                         }
                     }
                     else
@@ -322,7 +322,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
 
                     dataColumn.InnerText = columnName.ColumnName;
                     dataDesc.AppendChild(dataColumn);
-                    dataDesc.AppendChild(dataType1);
+                    dataDesc.AppendChild(dataTypeAttr);
                     doc.AppendChild(dataDesc);
                     return doc.DocumentElement;
                 }
@@ -369,8 +369,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
 
                     XmlElement dataColumn = doc.CreateElement("DataColumn");
                     dataColumn.InnerText = columnName.ColumnName;
-                    XmlElement dataType1 = doc.CreateElement("DataType");
-                    dataType1.InnerText = ServerConnectionManager.SingletonInstance.DataTypeInteger(dataType.DataType).ToString(CultureInfo.CreateSpecificCulture("en-US"));
+                    XmlElement dataTypeAttr = doc.CreateElement("DataType");
+                    dataTypeAttr.InnerText = ServerConnectionManager.SingletonInstance.DataTypeInteger(dataType.DataType).ToString(CultureInfo.CreateSpecificCulture("en-US"));
                     
                     if (activeConsumer.ActiveConsumer == ActiveConsumerView.Where)
                     {
@@ -382,7 +382,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                         dataDesc.SetAttribute("DeleteStatement", columnName.ColumnName);
                     }
                     dataDesc.AppendChild(dataColumn);
-                    dataDesc.AppendChild(dataType1);
+                    dataDesc.AppendChild(dataTypeAttr);
                     doc.AppendChild(dataDesc);
                     return doc.DocumentElement;
                 }

@@ -63,12 +63,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                         winAuth = sbuilder.IntegratedSecurity;
                     }
 
-                    IDatabaseProviderConsumerData obj = provconsCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) as IDatabaseProviderConsumerData;
-                    if (obj != null)
+                    IDatabaseProviderConsumerData provcons = provconsCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) as IDatabaseProviderConsumerData;
+                    if (provcons != null)
                     {
-                        obj.DatabaseEnum = DatabaseOptions.WinCCUAConn;
-                        obj.ConnectionStr = connstr;
-                        obj.WindowsAuthentication = winAuth;
+                        provcons.DatabaseEnum = DatabaseOptions.WinCCUAConn;
+                        provcons.ConnectionStr = connstr;
+                        provcons.WindowsAuthentication = winAuth;
                     }
                     return true;
                 }
@@ -189,20 +189,20 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
         {
             if (providerConnectionCoreObject == null) { throw new ArgumentNullException("providerConnectionCoreObject"); }
             if (providerConnectionXmlNode == null) { throw new ArgumentNullException("providerConnectionXmlNode"); }
-            IColumnName IColumnName = null;
+            IColumnName iColumnName = null;
             if (providerConnectionCoreObject.GetAttributeSet(typeof(IColumnName), false) != null)
             {
-                IColumnName = providerConnectionCoreObject.GetAttributeSet(typeof(IColumnName), false) as IColumnName;
+                iColumnName = providerConnectionCoreObject.GetAttributeSet(typeof(IColumnName), false) as IColumnName;
             }
-            IDataType IDataType = null;
+            IDataType iDataType = null;
             if (providerConnectionCoreObject.GetAttributeSet(typeof(IDataType), false) != null)
             {
-                IDataType = providerConnectionCoreObject.GetAttributeSet(typeof(IDataType), false) as IDataType;
+                iDataType = providerConnectionCoreObject.GetAttributeSet(typeof(IDataType), false) as IDataType;
             }
-            IOPCConnection IOPCConnection = null;
+            IOPCConnection iOPCConnection = null;
             if (providerConnectionCoreObject.GetAttributeSet(typeof(IOPCConnection), false) != null)
             {
-                IOPCConnection = providerConnectionCoreObject.GetAttributeSet(typeof(IOPCConnection), false) as IOPCConnection;
+                iOPCConnection = providerConnectionCoreObject.GetAttributeSet(typeof(IOPCConnection), false) as IOPCConnection;
             }
 
             IArrayType iArrayType = null;
@@ -213,7 +213,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
   
             try
             {
-                if (IColumnName != null && IDataType != null && iArrayType != null && IOPCConnection != null)
+                if (iColumnName != null && iDataType != null && iArrayType != null && iOPCConnection != null)
                 {
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(((XmlNode)providerConnectionXmlNode).OuterXml);
@@ -222,27 +222,27 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     {
                         if (xmlDoc.GetElementsByTagName("DataColumn").Count > 0)
                         {
-                            IColumnName.ColumnName = xmlDoc.GetElementsByTagName("DataColumn")[0].InnerText;
+                            iColumnName.ColumnName = xmlDoc.GetElementsByTagName("DataColumn")[0].InnerText;
                         }
                         if (xmlDoc.GetElementsByTagName("DataType").Count > 0)
                         {
-                            IDataType.DataType = ServerConnectionManager.SingletonInstance.DataTypeList()[Convert.ToInt16(xmlDoc.GetElementsByTagName("DataType")[0].InnerText, CommonConstants.FormatProviderCultureInfo)];
+                            iDataType.DataType = ServerConnectionManager.SingletonInstance.DataTypeList()[Convert.ToInt16(xmlDoc.GetElementsByTagName("DataType")[0].InnerText, CommonConstants.FormatProviderCultureInfo)];
                         }
-                        IOPCConnection.IsOPCConnection = false;
+                        iOPCConnection.IsOPCConnection = false;
                     }
                     else if (xmlDoc.GetElementsByTagName("DataDescProviderDA").Count > 0)
                     {
                         int dataType = 8;
                         if (xmlDoc.GetElementsByTagName("ItemID").Count > 0)
                         {
-                            IColumnName.ColumnName = xmlDoc.GetElementsByTagName("ItemID")[0].InnerText;
+                            iColumnName.ColumnName = xmlDoc.GetElementsByTagName("ItemID")[0].InnerText;
                         }
                         if (xmlDoc.GetElementsByTagName("DataType").Count > 0)
                         {
                             dataType = Convert.ToInt16(xmlDoc.GetElementsByTagName("DataType")[0].InnerText, CultureInfo.CreateSpecificCulture("en-US"));
                         }
 
-                        IOPCConnection.IsOPCConnection = true;
+                        iOPCConnection.IsOPCConnection = true;
 
                         if (dataType > m_ArrayDataTypeValue)
                         {
@@ -250,7 +250,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                             iArrayType.ArrayType = true;
                         }
 
-                        IDataType.DataType = ServerConnectionManager.SingletonInstance.DataTypeList()[dataType];
+                        iDataType.DataType = ServerConnectionManager.SingletonInstance.DataTypeList()[dataType];
                     }
                     return true;
                 }
@@ -279,41 +279,41 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
             try
             {
                 XmlDocument xmlDoc = null;
-                IColumnName IColumnName = null;
+                IColumnName iColumnName = null;
                 if (consumerConnectionCoreObject.GetAttributeSet(typeof(IColumnName), false) != null)
                 {
-                    IColumnName = consumerConnectionCoreObject.GetAttributeSet(typeof(IColumnName), false) as IColumnName;
+                    iColumnName = consumerConnectionCoreObject.GetAttributeSet(typeof(IColumnName), false) as IColumnName;
                 }
-                IDataType IDataType = null;
+                IDataType iDataType = null;
                 if (consumerConnectionCoreObject.GetAttributeSet(typeof(IDataType), false) != null)
                 {
-                    IDataType = consumerConnectionCoreObject.GetAttributeSet(typeof(IDataType), false) as IDataType;
+                    iDataType = consumerConnectionCoreObject.GetAttributeSet(typeof(IDataType), false) as IDataType;
                 }
-                IActiveConsumer IActiveConsumer = null;
+                IActiveConsumer iActiveConsumer = null;
                 if (consumerConnectionCoreObject.GetAttributeSet(typeof(IActiveConsumer), false) != null)
                 {
-                    IActiveConsumer = consumerConnectionCoreObject.GetAttributeSet(typeof(IActiveConsumer), false) as IActiveConsumer;
+                    iActiveConsumer = consumerConnectionCoreObject.GetAttributeSet(typeof(IActiveConsumer), false) as IActiveConsumer;
                 }
-                IDeleteStatement IDeleteStatement = null;
+                IDeleteStatement iDeleteStatement = null;
                 //get delete statement (in UI this object hosts the deletion related attribute)
                 ICoreObject coParentConsumerConfig = CommonHelper.SingletonInstance.ConsumerConfigFromConsumerConnection(consumerConnectionCoreObject.GetParent());
                 if (coParentConsumerConfig != null && coParentConsumerConfig.GetAttributeSet(typeof(IDeleteStatement), false) != null)
                 {
-                    IDeleteStatement = coParentConsumerConfig.GetAttributeSet(typeof(IDeleteStatement), false) as IDeleteStatement;
+                    iDeleteStatement = coParentConsumerConfig.GetAttributeSet(typeof(IDeleteStatement), false) as IDeleteStatement;
                 }
 
-                if (IColumnName != null && IDataType != null && IActiveConsumer != null && IDeleteStatement != null)
+                if (iColumnName != null && iDataType != null && iActiveConsumer != null && iDeleteStatement != null)
                 {
                     xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(((XmlNode)consumerConnectionXmlNode).OuterXml);
 
                     if (xmlDoc.GetElementsByTagName("DataColumn").Count > 0)
                     {
-                        IColumnName.ColumnName = xmlDoc.GetElementsByTagName("DataColumn")[0].InnerText;
+                        iColumnName.ColumnName = xmlDoc.GetElementsByTagName("DataColumn")[0].InnerText;
                     }
                     if (xmlDoc.GetElementsByTagName("DataType").Count > 0)
                     {
-                        IDataType.DataType = ServerConnectionManager.SingletonInstance.DataTypeList()[Convert.ToInt16(xmlDoc.GetElementsByTagName("DataType")[0].InnerText, CultureInfo.CreateSpecificCulture("en-US"))];
+                        iDataType.DataType = ServerConnectionManager.SingletonInstance.DataTypeList()[Convert.ToInt16(xmlDoc.GetElementsByTagName("DataType")[0].InnerText, CultureInfo.CreateSpecificCulture("en-US"))];
                     }
 
                     if (xmlDoc.GetElementsByTagName("DataDescConsumerSQL").Count > 0)
@@ -321,22 +321,22 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                         XmlNode xmlNodeTmp = xmlDoc.GetElementsByTagName("DataDescConsumerSQL")[0];
                         if (xmlNodeTmp.Attributes["WhereStatement"] != null && xmlNodeTmp.Attributes["WhereStatement"].Value == Convert.ToString(-1, CultureInfo.CreateSpecificCulture("en-US")))
                         {
-                            if (!String.IsNullOrEmpty(IColumnName.ColumnName) && IColumnName.ColumnName.EndsWith(" (Where)"))
+                            if (!String.IsNullOrEmpty(iColumnName.ColumnName) && iColumnName.ColumnName.EndsWith(" (Where)"))
                             {
-                                IColumnName.ColumnName = IColumnName.ColumnName.Remove(IColumnName.ColumnName.Length - " (Where)".Length, " (Where)".Length);
+                                iColumnName.ColumnName = iColumnName.ColumnName.Remove(iColumnName.ColumnName.Length - " (Where)".Length, " (Where)".Length);
                             }
-                            IActiveConsumer.ActiveConsumer = ActiveConsumerView.WhereStatementMode;
-                            IDeleteStatement.DeletePossible = false;
+                            iActiveConsumer.ActiveConsumer = ActiveConsumerView.WhereStatementMode;
+                            iDeleteStatement.DeletePossible = false;
                         }
-                        else if (xmlNodeTmp.Attributes["DeleteStatement"] != null && xmlNodeTmp.Attributes["DeleteStatement"].Value == IColumnName.ColumnName)
+                        else if (xmlNodeTmp.Attributes["DeleteStatement"] != null && xmlNodeTmp.Attributes["DeleteStatement"].Value == iColumnName.ColumnName)
                         {
-                            IActiveConsumer.ActiveConsumer = ActiveConsumerView.DeleteMode;
-                            IDeleteStatement.DeletePossible = true;
+                            iActiveConsumer.ActiveConsumer = ActiveConsumerView.DeleteMode;
+                            iDeleteStatement.DeletePossible = true;
                         }
                         else
                         {
-                            IActiveConsumer.ActiveConsumer = ActiveConsumerView.None;
-                            IDeleteStatement.DeletePossible = false;
+                            iActiveConsumer.ActiveConsumer = ActiveConsumerView.None;
+                            iDeleteStatement.DeletePossible = false;
                         }
                     }
                     return true;
@@ -365,33 +365,33 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
 
             try
             {
-                IColumnTimeStamp IColumnTimeStamp = null;
+                IColumnTimeStamp iColumnTimeStamp = null;
                 if (consumerConfigCoreObject.GetAttributeSet(typeof(IColumnTimeStamp), false) != null)
                 {
-                    IColumnTimeStamp = consumerConfigCoreObject.GetAttributeSet(typeof(IColumnTimeStamp), false) as IColumnTimeStamp;
+                    iColumnTimeStamp = consumerConfigCoreObject.GetAttributeSet(typeof(IColumnTimeStamp), false) as IColumnTimeStamp;
                 }
-                IErrorMessage IErrorMessage = null;
+                IErrorMessage iErrorMessage = null;
                 if (consumerConfigCoreObject.GetAttributeSet(typeof(IErrorMessage), false) != null)
                 {
-                    IErrorMessage = consumerConfigCoreObject.GetAttributeSet(typeof(IErrorMessage), false) as IErrorMessage;
+                    iErrorMessage = consumerConfigCoreObject.GetAttributeSet(typeof(IErrorMessage), false) as IErrorMessage;
                 }
-                IDoInsert IDoInsert = null;
+                IDoInsert iDoInsert = null;
                 if (consumerConfigCoreObject.GetAttributeSet(typeof(IDoInsert), false) != null)
                 {
-                    IDoInsert = consumerConfigCoreObject.GetAttributeSet(typeof(IDoInsert), false) as IDoInsert;
+                    iDoInsert = consumerConfigCoreObject.GetAttributeSet(typeof(IDoInsert), false) as IDoInsert;
                 }
-                ISchemaName ISchemaName = null;
+                ISchemaName iSchemaName = null;
                 if (consumerConfigCoreObject.GetAttributeSet(typeof(ISchemaName), false) != null)
                 {
-                    ISchemaName = consumerConfigCoreObject.GetAttributeSet(typeof(ISchemaName), false) as ISchemaName;
+                    iSchemaName = consumerConfigCoreObject.GetAttributeSet(typeof(ISchemaName), false) as ISchemaName;
                 }
-                ITableName ITableName = null;
+                ITableName iTableName = null;
                 if (consumerConfigCoreObject.GetAttributeSet(typeof(ITableName), false) != null)
                 {
-                    ITableName = consumerConfigCoreObject.GetAttributeSet(typeof(ITableName), false) as ITableName;
+                    iTableName = consumerConfigCoreObject.GetAttributeSet(typeof(ITableName), false) as ITableName;
                 }
 
-                if (ITableName != null && ISchemaName != null && IErrorMessage != null && IDoInsert != null)
+                if (iTableName != null && iSchemaName != null && iErrorMessage != null && iDoInsert != null)
                 {
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(((XmlNode)consumerSettingsXmlNode).OuterXml);
@@ -401,10 +401,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                        Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US")) &&
                        xmlDoc.GetElementsByTagName("TimeStampColumn").Count > 0)
                     {
-                        if (IColumnTimeStamp != null)
+                        if (iColumnTimeStamp != null)
                         {
-                            IColumnTimeStamp.ColumnForTimeStamp = xmlDoc.GetElementsByTagName("TimeStampColumn")[0].InnerText;
-                            IColumnTimeStamp.Active = true;
+                            iColumnTimeStamp.ColumnForTimeStamp = xmlDoc.GetElementsByTagName("TimeStampColumn")[0].InnerText;
+                            iColumnTimeStamp.Active = true;
                         }
                     }
 
@@ -413,11 +413,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     {
                         if (xmlDoc.GetElementsByTagName("MultiRowsHandling")[0].InnerText == Convert.ToString(0, CultureInfo.CreateSpecificCulture("en-US")))
                         {
-                            IErrorMessage.ErrorMessageHandling = ErrorMessageOptions.FirstErrorOnly;
+                            iErrorMessage.ErrorMessageHandling = ErrorMessageOptions.FirstErrorOnly;
                         }
                         else
                         {
-                            IErrorMessage.ErrorMessageHandling = ErrorMessageOptions.ErrorMessagesToTable;
+                            iErrorMessage.ErrorMessageHandling = ErrorMessageOptions.ErrorMessagesToTable;
                         }
                     }
 
@@ -425,17 +425,17 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     {
                         if (xmlDoc.GetElementsByTagName("DoInserts")[0].InnerText == Convert.ToString(1, CultureInfo.CreateSpecificCulture("en-US")))
                         {
-                            IDoInsert.DoInsert = true;
+                            iDoInsert.DoInsert = true;
                         }
                         else
                         {
-                            IDoInsert.DoInsert = false;
+                            iDoInsert.DoInsert = false;
                         }
                     }
 
                     if (xmlDoc.GetElementsByTagName("Schema").Count > 0)
                     {
-                        ISchemaName.Schema = xmlDoc.GetElementsByTagName("Schema")[0].InnerText;
+                        iSchemaName.Schema = xmlDoc.GetElementsByTagName("Schema")[0].InnerText;
                     }
 
                     if (xmlDoc.GetElementsByTagName("TableName").Count > 0)
@@ -444,11 +444,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                         if (!String.IsNullOrEmpty(tableName) &&
                             tableName.StartsWith("UA#", StringComparison.OrdinalIgnoreCase))
                         {
-                            ITableName.Table = tableName.Remove(0, "UA#".Length);
+                            iTableName.Table = tableName.Remove(0, "UA#".Length);
                         }
                         else
                         {
-                            ITableName.Table = tableName;
+                            iTableName.Table = tableName;
                         }
                     }
 

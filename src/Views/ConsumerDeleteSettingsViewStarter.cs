@@ -199,10 +199,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 }
                 WinccuaConsumerConnectionDelete ctrl = (WinccuaConsumerConnectionDelete)ViewUserControl;
                 IPropertyContainer propertyContainerbase = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject);
-                IPropertyContainer propertyContainerSetting = null;
+                IPropertyContainer consumerConfigContainer = null;
                 if (BaseCoreObject != null)
                 {
-                    propertyContainerSetting =
+                    consumerConfigContainer =
                         CommonHelper.SingletonInstance.RetrievePropertyContainer(
                             CommonHelper.SingletonInstance.ConsumerConfigFromConsumerConnection(BaseCoreObject));
                 }
@@ -226,8 +226,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                     if (propertyContainerbase[ActiveConsumerProperty] != null)
                         propertyContainerbase[ActiveConsumerProperty].PropertyValue = ActiveConsumerView.Delete;
 
-                    if (ctrl.ColumnNameAdapter != null && propertyContainerbase[ICoreAttributes.NAME] != null && propertyContainerSetting != null && propertyContainerSetting[IDeleteStatement.DELETE_POSSIBLE] != null
-                        && Convert.ToBoolean(propertyContainerSetting[IDeleteStatement.DELETE_POSSIBLE].PropertyValue, CommonConstants.FormatProviderCultureInfo)
+                    if (ctrl.ColumnNameAdapter != null && propertyContainerbase[ICoreAttributes.NAME] != null && consumerConfigContainer != null && consumerConfigContainer[IDeleteStatement.DELETE_POSSIBLE] != null
+                        && Convert.ToBoolean(consumerConfigContainer[IDeleteStatement.DELETE_POSSIBLE].PropertyValue, CommonConstants.FormatProviderCultureInfo)
                         && !String.IsNullOrEmpty(Convert.ToString(ctrl.ColumnNameAdapter.PropertyValue, CommonConstants.FormatProviderCultureInfo)))
                         propertyContainerbase[ICoreAttributes.NAME].PropertyValue = Convert.ToString(ctrl.ColumnNameAdapter.PropertyValue, CommonConstants.FormatProviderCultureInfo) + " (Delete)";
                     else if (propertyContainerbase[ICoreAttributes.NAME] != null)

@@ -108,10 +108,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             //Registration of DatatypeChanged, to update UI control based on connection type change
             if (BaseCoreObject != null)
             {
-                IPropertyContainer connectionPropContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject.GetParent());
-                if (connectionPropContainer != null && connectionPropContainer[NamingConstants.ISettingsDataConnectionInEdit] != null)
+                IPropertyContainer settingsPropContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject.GetParent());
+                if (settingsPropContainer != null && settingsPropContainer[NamingConstants.ISettingsDataConnectionInEdit] != null)
                 {
-                    m_ConnectionInEdit = connectionPropContainer[NamingConstants.ISettingsDataConnectionInEdit];
+                    m_ConnectionInEdit = settingsPropContainer[NamingConstants.ISettingsDataConnectionInEdit];
 
                     // register for the event
                     m_ConnectionInEdit.PropertyChanged += new EventHandler<PropertyAdapterUpdateEventArgs>(ConnectionInEditAdap_PropertyChanged);

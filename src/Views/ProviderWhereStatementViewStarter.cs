@@ -184,11 +184,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
         {
             if (ViewFrame != null && ViewFrame.Visible)
             {
-                IPropertyContainer settingsContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject);
+                IPropertyContainer connectionContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(BaseCoreObject);
 
-                if (settingsContainer != null && settingsContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"] != null)
+                if (connectionContainer != null && connectionContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"] != null)
                 {
-                    settingsContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"].PropertyValue = string.Empty;
+                    connectionContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"].PropertyValue = string.Empty;
                 }
             }
         }

@@ -23,7 +23,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
         /// <summary>
         ///this variable is of type ServerConfiguration, this assigns the servername and authentication mode to the client configuration.
         /// </summary>
-        ServerConfiguration m_WinCCUASeverConfig;
+        ServerConfiguration m_WinCCUAServerConfig;
 
         /// <summary>
         ///this variable is of type ICoreObject, this is used to get the coreobject associated with the view.
@@ -79,11 +79,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 m_ViewAdapter.CreateFacades(this, propertyContainer);
             }
 
-            m_WinCCUASeverConfig = new ServerConfiguration(coreObj); // this is used to get to server config control.
-            m_WinCCUASeverConfig.Size = new System.Drawing.Size(ConnectionStringGroupBox.Size.Width, m_WinCCUASeverConfig.Size.Height);
-            this.Size = new System.Drawing.Size(936,(ConnectionStringGroupBox.Location.Y + ConnectionStringGroupBox.Size.Height) + 12+ m_WinCCUASeverConfig.Size.Height + 12); // this is used to set the size of the usercontrol
-            this.Controls.Add(m_WinCCUASeverConfig);
-            m_WinCCUASeverConfig.Location = new System.Drawing.Point(12, (ConnectionStringGroupBox.Location.Y + ConnectionStringGroupBox.Size.Height) + 12);
+            m_WinCCUAServerConfig = new ServerConfiguration(coreObj); // this is used to get to server config control.
+            m_WinCCUAServerConfig.Size = new System.Drawing.Size(ConnectionStringGroupBox.Size.Width, m_WinCCUAServerConfig.Size.Height);
+            this.Size = new System.Drawing.Size(936,(ConnectionStringGroupBox.Location.Y + ConnectionStringGroupBox.Size.Height) + 12+ m_WinCCUAServerConfig.Size.Height + 12); // this is used to set the size of the usercontrol
+            this.Controls.Add(m_WinCCUAServerConfig);
+            m_WinCCUAServerConfig.Location = new System.Drawing.Point(12, (ConnectionStringGroupBox.Location.Y + ConnectionStringGroupBox.Size.Height) + 12);
 
             UpdateUI(isProvider);
         }

@@ -31,7 +31,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
         private IPropertyAdapter m_DeleteCheckBoxAdapter;
         private IPropertyAdapter m_ColumnNameAdapter;
         private bool m_IsDelete;
-        private Siemens.Automation.ObjectFrame.ICoreObject m_ConsumerConnecion;
+        private Siemens.Automation.ObjectFrame.ICoreObject m_ConsumerConnection;
         private ICoreObject m_ListCoreObject;
         private System.ComponentModel.IContainer components;
         private Siemens.Automation.UI.Controls.GroupBox DeleteGroupBox;
@@ -73,7 +73,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                     ICoreObject connectionObj = WinccuaConstants.CheckDeleteinConnectionList(this.m_ConnectionList, ref this.m_IsDelete);
                     if (this.m_IsDelete && connectionObj != null && connectionObj.GetAttributeSet(typeof(IConnectionData), false) != null)
                     {
-                        this.m_ConsumerConnecion = (connectionObj.GetAttributeSet(typeof(IConnectionData), false) as IConnectionData).ConsumerConnectionType;
+                        this.m_ConsumerConnection = (connectionObj.GetAttributeSet(typeof(IConnectionData), false) as IConnectionData).ConsumerConnectionType;
                     }
                 }
             }
@@ -81,9 +81,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             if (this.m_PropertyContainer != null && this.m_ConsumerPropertyContainer != null)
             {
                 //DeleteCheckBox
-                CheckBoxFacade mDeleteCheckBoxFacade = new CheckBoxFacade(this.DeleteCheckBox);
+                CheckBoxFacade deleteCheckBoxFacade = new CheckBoxFacade(this.DeleteCheckBox);
                 this.m_DeleteCheckBoxAdapter = new DeleteCheckBoxAdapter(this.m_ConsumerPropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IDeleteStatement.DeletePossible"], this.m_ConnectionList, this.m_WorkingContext);
-                mDeleteCheckBoxFacade.Adapter = this.m_DeleteCheckBoxAdapter;
+                deleteCheckBoxFacade.Adapter = this.m_DeleteCheckBoxAdapter;
 
                 // Column Name
                 this.m_ColumnNameAdapter = new DeleteValueTextBoxAdapter(this.m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IColumnName.ColumnName"], this.m_DeleteCheckBoxAdapter);
@@ -118,9 +118,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 }
 
                 // Initial the original Delete and ColumnName.
-                if (this.m_IsDelete && (this.m_ConsumerConnecion != null) && (this.m_ConsumerConnecion.GetAttributeSet(typeof(IColumnName), false) != null))
+                if (this.m_IsDelete && (this.m_ConsumerConnection != null) && (this.m_ConsumerConnection.GetAttributeSet(typeof(IColumnName), false) != null))
                 {
-                    this.m_ColumnNameAdapter.PropertyValue = (this.m_ConsumerConnecion.GetAttributeSet(typeof(IColumnName), false) as IColumnName).ColumnName;
+                    this.m_ColumnNameAdapter.PropertyValue = (this.m_ConsumerConnection.GetAttributeSet(typeof(IColumnName), false) as IColumnName).ColumnName;
                 }
                 else
                 {
@@ -143,7 +143,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                         this.m_ListCoreObject = destinationCoreObject.GetLinkedObject("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.ConnectionList", (GetLinkedObjectsFlags)11);
                         if (this.m_ListCoreObject != null)
                         {
-                            (this.m_ListCoreObject as ICoreObjectEvents).LinkDeletedEvent += this.ToolWindowMappingOptions_LinkModifiedEvent;
+                            (this.m_ListCoreObject as ICoreObjectEvents).LinkDeletedEvent += this.ConnectionList_LinkDeletedEvent;
                         }
                     }
                 }
@@ -194,11 +194,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
         /// </summary>
         /// <param name="sender">The sender object</param>
         /// <param name="e">The event arguments with pins that were deleted</param>
-        private void ToolWindowMappingOptions_LinkModifiedEvent(object sender, CoreObjectEventArgs e)
+        private void ConnectionList_LinkDeletedEvent(object sender, CoreObjectEventArgs e)
         {
             if (this.m_DeleteCheckBoxAdapter != null && Convert.ToBoolean(this.m_DeleteCheckBoxAdapter.PropertyValue, CultureInfo.CreateSpecificCulture("en-US")) == true)
             {
-                // Refresh the m_BoolIsDelete value;
+                // Refresh the m_IsDelete value;
                 if (this.m_ConnectionList != null)
                 {
                     this.m_IsDelete = false;
@@ -290,7 +290,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
 
                 if (this.m_ListCoreObject != null)
                 {
-                    (this.m_ListCoreObject as ICoreObjectEvents).LinkDeletedEvent -= this.ToolWindowMappingOptions_LinkModifiedEvent;
+                    (this.m_ListCoreObject as ICoreObjectEvents).LinkDeletedEvent -= this.ConnectionList_LinkDeletedEvent;
                 }
             }
             base.Dispose(disposing);

@@ -67,11 +67,11 @@ public class WinccuaGroupSetting : Siemens.Automation.UI.Controls.UserControl
 
         if (databaseConnectionGroup != null)
         {
-            IPropertyContainer databaseConnectionGroupProperytContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(databaseConnectionGroup);
+            IPropertyContainer databaseConnectionGroupPropertyContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(databaseConnectionGroup);
 
-            if (databaseConnectionGroupProperytContainer != null)
+            if (databaseConnectionGroupPropertyContainer != null)
             {
-                IPropertyAdapter databaseSettingsPropertyAdapter = databaseConnectionGroupProperytContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IDatabaseProviderConsumerData.DatabaseEnum"];
+                IPropertyAdapter databaseSettingsPropertyAdapter = databaseConnectionGroupPropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IDatabaseProviderConsumerData.DatabaseEnum"];
 
                 if (databaseSettingsPropertyAdapter != null)
                 {

@@ -81,7 +81,7 @@ public class WinccuaProviderConnectionOpcItem : Siemens.Automation.UI.Controls.U
     /// <summary>
     /// Reference to the OPC connection mapping usercontrol.
     /// </summary>
-    private Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views.OpcdaConnectionMapping m_OpcdaConnectionMapp;
+    private Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views.OpcdaConnectionMapping m_OpcdaConnectionMapping;
 
     /// <summary>
     /// Reference to the property container.
@@ -135,15 +135,15 @@ public class WinccuaProviderConnectionOpcItem : Siemens.Automation.UI.Controls.U
                 }
             }
 
-            m_OpcdaConnectionMapp = 
+            m_OpcdaConnectionMapping = 
                 new OpcdaConnectionMapping(m_CoreObject, 
                                            m_WorkingContext,
                                            m_ColumnNameAdapter,
                                            m_DatatypeAdapter);
 
-            Controls.Add(m_OpcdaConnectionMapp);
-            m_OpcdaConnectionMapp.Location = new Point(0, 0);
-            m_OpcdaConnectionMapp.Dock = DockStyle.Fill;
+            Controls.Add(m_OpcdaConnectionMapping);
+            m_OpcdaConnectionMapping.Location = new Point(0, 0);
+            m_OpcdaConnectionMapping.Dock = DockStyle.Fill;
         }
     }
 
