@@ -19,7 +19,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
         /// <param name="command">The command.</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException">command</exception>
-        public override Automation.CommonServices.CommandResult Execute(Automation.CommonServices.ICommand command)
+        public override CommandResult Execute(ICommand command)
         {
             if (command == null)
             {

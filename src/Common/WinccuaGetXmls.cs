@@ -26,7 +26,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
         /// depending upon the value in the boolean parameter
         /// isProvider
         /// </summary>
-        private XmlNode GetXmlNode(Automation.ObjectFrame.ICoreObject provconsCoreObject, bool isProvider)
+        private XmlNode GetXmlNode(ICoreObject provconsCoreObject, bool isProvider)
         {
             if (provconsCoreObject == null || (provconsCoreObject.GetAttributeSet(typeof(IDatabaseProviderConsumerData), false) == null))
                 return null;
@@ -51,7 +51,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                 XmlElement settings = doc.CreateElement("AdditionalConfigData");
                 XmlElement archive = doc.CreateElement("UserArchive");
 
-                archive.InnerText = System.Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US")); ;
+                archive.InnerText = System.Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US"));
 
                 config.AppendChild(str);
                 settings.AppendChild(archive);
@@ -101,7 +101,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                 XmlElement settings = doc.CreateElement("AdditionalConfigData");
                 XmlElement archive = doc.CreateElement("UserArchive");
 
-                archive.InnerText = System.Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US")); ;
+                archive.InnerText = System.Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US"));
 
                 config.AppendChild(str);
                 settings.AppendChild(archive);
@@ -150,7 +150,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                 XmlElement settings = doc.CreateElement("AdditionalConfigData");
                 XmlElement archive = doc.CreateElement("UserArchive");
 
-                archive.InnerText = System.Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US")); ;
+                archive.InnerText = System.Convert.ToString(m_UserArchiveType, CultureInfo.CreateSpecificCulture("en-US"));
 
                 config.AppendChild(str);
                 settings.AppendChild(archive);
@@ -172,7 +172,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
         /// This function returns the XMLNode for the provider
         /// settings node in case of external trigger mode
         /// </summary>
-        public override IXPathNavigable GetProviderSettingsXmlNode(Automation.ObjectFrame.ICoreObject settingsCoreObject)
+        public override IXPathNavigable GetProviderSettingsXmlNode(ICoreObject settingsCoreObject)
         {
             if (settingsCoreObject == null)
                 return null;
@@ -273,7 +273,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
         /// This function returns the XMLNode for the provider
         /// connection node in case of external trigger mode
         /// </summary>
-        public override IXPathNavigable GetProviderConnectionXmlNode(Automation.ObjectFrame.ICoreObject providerConnectionCoreObject)
+        public override IXPathNavigable GetProviderConnectionXmlNode(ICoreObject providerConnectionCoreObject)
         {
             if (providerConnectionCoreObject == null)
                 return null;
@@ -338,7 +338,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
         /// This function returns the XMLNode for the consumer
         /// connection node in case of external trigger mode
         /// </summary>
-        public override IXPathNavigable GetConsumerConnectionXmlNode(Automation.ObjectFrame.ICoreObject consumerConnectionCoreObject)
+        public override IXPathNavigable GetConsumerConnectionXmlNode(ICoreObject consumerConnectionCoreObject)
         {
             if (consumerConnectionCoreObject == null)
                 return null;
@@ -398,7 +398,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
         /// This function returns the XMLNode for the consumer
         /// settings node in case of external trigger mode
         /// </summary>
-        public override IXPathNavigable GetConsumerSettingsXmlNode(Automation.ObjectFrame.ICoreObject consumerConfig)
+        public override IXPathNavigable GetConsumerSettingsXmlNode(ICoreObject consumerConfig)
         {
             if (consumerConfig == null)
                 return null;

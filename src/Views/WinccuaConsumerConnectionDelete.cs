@@ -324,7 +324,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             this.DeleteGroupBox.Controls.Add(this.DeleteValueTextBox);
             this.DeleteGroupBox.Controls.Add(this.DeleteCheckBox);
             this.DeleteGroupBox.Controls.Add(this.UserInfolabel);
-            this.DeleteGroupBox.GroupBoxStyle = (Siemens.Automation.UI.Controls.GroupBoxStyles)(Siemens.Automation.UI.Controls.GroupBoxStyles.NoDecorationStyle);
+            this.DeleteGroupBox.GroupBoxStyle = Siemens.Automation.UI.Controls.GroupBoxStyles.NoDecorationStyle;
             this.DeleteGroupBox.Location = new System.Drawing.Point(12, 12);
             this.DeleteGroupBox.Name = "DeleteGroupBox";
             this.DeleteGroupBox.Size = new System.Drawing.Size(816, 123);
@@ -335,23 +335,23 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             // 
             this.DeleteStmtLabel.BackColor = System.Drawing.Color.FromArgb(204, 204, 204);
             this.DeleteStmtLabel.Font = new System.Drawing.Font("Siemens TIA Portal Basic", 13F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
-            this.DeleteStmtLabel.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(Siemens.Automation.UI.Controls.LabelLine.NoLines);
+            this.DeleteStmtLabel.LabelLines = Siemens.Automation.UI.Controls.LabelLine.NoLines;
             this.DeleteStmtLabel.Location = new System.Drawing.Point(12, 6);
             this.DeleteStmtLabel.Name = "DeleteStmtLabel";
-            this.DeleteStmtLabel.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(Siemens.Automation.UI.Controls.SchemaType.None);
+            this.DeleteStmtLabel.SchemaType = Siemens.Automation.UI.Controls.SchemaType.None;
             this.DeleteStmtLabel.Size = new System.Drawing.Size(792, 18);
-            this.DeleteStmtLabel.Style = (Siemens.Automation.UI.Controls.LabelStyle)(Siemens.Automation.UI.Controls.LabelStyle.Standard);
+            this.DeleteStmtLabel.Style = Siemens.Automation.UI.Controls.LabelStyle.Standard;
             this.DeleteStmtLabel.TabIndex = 25;
             this.DeleteStmtLabel.Text = "Choose the value that indicates the records to be deleted at the next data transfer in consumer";
             // 
             // DeleteValueLabel
             // 
-            this.DeleteValueLabel.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(Siemens.Automation.UI.Controls.LabelLine.DownLine);
+            this.DeleteValueLabel.LabelLines = Siemens.Automation.UI.Controls.LabelLine.DownLine;
             this.DeleteValueLabel.Location = new System.Drawing.Point(12, 72);
             this.DeleteValueLabel.Name = "DeleteValueLabel";
-            this.DeleteValueLabel.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(Siemens.Automation.UI.Controls.SchemaType.None);
+            this.DeleteValueLabel.SchemaType = Siemens.Automation.UI.Controls.SchemaType.None;
             this.DeleteValueLabel.Size = new System.Drawing.Size(235, 18);
-            this.DeleteValueLabel.Style = (Siemens.Automation.UI.Controls.LabelStyle)(Siemens.Automation.UI.Controls.LabelStyle.Standard);
+            this.DeleteValueLabel.Style = Siemens.Automation.UI.Controls.LabelStyle.Standard;
             this.DeleteValueLabel.TabIndex = 24;
             this.DeleteValueLabel.Text = "Value for delete variable:";
             this.DeleteValueLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -370,7 +370,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             // DeleteCheckBox
             // 
             this.DeleteCheckBox.AreaRectangle = new System.Drawing.Rectangle(0, 0, 325, 21);
-            this.DeleteCheckBox.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(Siemens.Automation.UI.Controls.LabelLine.DownLine);
+            this.DeleteCheckBox.LabelLines = Siemens.Automation.UI.Controls.LabelLine.DownLine;
             this.DeleteCheckBox.Location = new System.Drawing.Point(253, 42);
             this.DeleteCheckBox.Name = "DeleteCheckBox";
             this.DeleteCheckBox.ReadOnly = false;
@@ -382,15 +382,15 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             // UserInfolabel
             // 
             this.UserInfolabel.BackColor = System.Drawing.Color.FromArgb(204, 204, 204);
-            this.UserInfolabel.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(Siemens.Automation.UI.Controls.LabelLine.NoLines);
+            this.UserInfolabel.LabelLines = Siemens.Automation.UI.Controls.LabelLine.NoLines;
             this.UserInfolabel.Location = new System.Drawing.Point(12, 96);
             this.UserInfolabel.Name = "UserInfolabel";
-            this.UserInfolabel.SchemaType = (Siemens.Automation.UI.Controls.SchemaType)(Siemens.Automation.UI.Controls.SchemaType.None);
+            this.UserInfolabel.SchemaType = Siemens.Automation.UI.Controls.SchemaType.None;
             this.UserInfolabel.Size = new System.Drawing.Size(792, 18);
-            this.UserInfolabel.Style = (Siemens.Automation.UI.Controls.LabelStyle)(Siemens.Automation.UI.Controls.LabelStyle.Standard);
+            this.UserInfolabel.Style = Siemens.Automation.UI.Controls.LabelStyle.Standard;
             this.UserInfolabel.TabIndex = 2;
             this.UserInfolabel.Text = "Attention. The value will not be reset after the triggering. User will have to reset the value.";
-            this.UserInfolabel.TextChanged += new System.EventHandler((sender,e) =>{ this.UserInfolabel.LabelLines = (Siemens.Automation.UI.Controls.LabelLine)(Siemens.Automation.UI.Controls.LabelLine.NoLines); });
+            this.UserInfolabel.TextChanged += new System.EventHandler((sender,e) =>{ this.UserInfolabel.LabelLines = Siemens.Automation.UI.Controls.LabelLine.NoLines; });
             // 
             // WinccuaConsumerConnectionDelete
             // 

@@ -16,8 +16,6 @@ using Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.BusinessLogic;
 
 namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
 {
-using System.ComponentModel;
-using System.Windows.Forms;
 /// <summary>
 /// Dialog to provider connection configuration.
 /// </summary>
