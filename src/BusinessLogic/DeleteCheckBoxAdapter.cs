@@ -111,7 +111,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.BusinessLogic
 				Siemens.Automation.CommonServices.ICommandProcessor commandProcessor = m_WorkingContext.DlcManager.Load("Siemens.Automation.CommonServices.CommandProcessor") as Siemens.Automation.CommonServices.ICommandProcessor;
 				System.Collections.Generic.List<Siemens.Automation.ObjectFrame.ICoreObject> objectsToDelete = new System.Collections.Generic.List<Siemens.Automation.ObjectFrame.ICoreObject>();
 				objectsToDelete.Add(coreObj);
-				Siemens.Automation.CommonServices.ICommand deleteCommand = commandProcessor.CreateCommand("Common.Delete", objectsToDelete);
+				Siemens.Automation.CommonServices.ICommand deleteCommand = commandProcessor.CreateCommand(WinccuaConstants.CommonDelete, objectsToDelete);
 				commandProcessor.Execute(deleteCommand);
 			}
 		}

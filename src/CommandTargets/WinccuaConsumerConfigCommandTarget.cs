@@ -34,7 +34,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
             switch (command.CommandID)
             {
                 case "Application.EditObject":
-                    LoadConfigurationView(command, ref commandResult, "Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerView", m_WinCCUAConsView, true);
+                    LoadConfigurationView(command, ref commandResult, WinccuaConstants.WinCCUAConsumerView, m_WinCCUAConsView, true);
                     break;
             }
 

@@ -61,9 +61,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
 
             IEditorFrameGroup view = command.Arguments["EditorFrameGroup"] as IEditorFrameGroup;
 
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerMappingTableView", consumerConnection);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerWhereStatementView", consumerConnection);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ConsumerDeleteSettingsView", consumerConnection);
+            view.Show(WinccuaConstants.WinCCUAConsumerConnectionMappingTableView, consumerConnection);
+            view.Show(WinccuaConstants.WinCCUAConsumerConnectionWhereStatementView, consumerConnection);
+            view.Show(WinccuaConstants.WinCCUAConsumerConnectionDeleteSettingsView, consumerConnection);
 
             commandResult.ReturnCode = CommandReturnCodes.Success;
         }

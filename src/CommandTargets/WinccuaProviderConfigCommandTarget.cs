@@ -33,7 +33,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
             switch (command.CommandID)
             {
                 case "Application.EditObject":
-                    LoadConfigurationView(command, ref commandResult, "Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderView", m_WinCCUAProviderConfigView, true);
+                    LoadConfigurationView(command, ref commandResult, WinccuaConstants.WinCCUAProviderView, m_WinCCUAProviderConfigView, true);
                     break;
             }
 

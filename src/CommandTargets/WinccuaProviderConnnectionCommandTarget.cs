@@ -57,9 +57,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
             }
 
             IEditorFrameGroup view = command.Arguments["EditorFrameGroup"] as IEditorFrameGroup;
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderMappingTableView", providerConnection);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderWhereStatementView", providerConnection);
-            view.Show("Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.ProviderOPCItemsView", providerConnection);
+            view.Show(WinccuaConstants.WinCCUAProviderConnectionMappingTableView, providerConnection);
+            view.Show(WinccuaConstants.WinCCUAProviderConnectionWhereStatementView, providerConnection);
+            view.Show(WinccuaConstants.WinCCUAProviderConnectionOPCItemView, providerConnection);
 
             commandResult.ReturnCode = CommandReturnCodes.Success;
 

@@ -29,7 +29,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.CommandTargets
             switch (command.CommandID)
             {
                 case "Application.EditObject":
-                    LoadSettingsView(command, ref result, "Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.SettingsView", m_SettingsView, "WinCCUA_SettingsShortResX");
+                    LoadSettingsView(command, ref result, WinccuaConstants.WinCCUASettingsView, m_SettingsView, "WinCCUA_SettingsShortResX");
 
                     break;
             }

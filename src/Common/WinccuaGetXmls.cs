@@ -189,14 +189,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                 XmlElement rootConfig = doc.CreateElement("GroupSQLSetting");
 
                 XmlElement updateTime = doc.CreateElement("UpdateTime");
-                updateTime.InnerText = "1000";
+                updateTime.InnerText = WinccuaConstants.UpdateTimeValue;
                 XmlElement tableAttr = doc.CreateElement("TableName");
                 if (tableName != null)
                 {
-                    if (tableName.Table.StartsWith("UA#", StringComparison.OrdinalIgnoreCase))
+                    if (tableName.Table.StartsWith(WinccuaConstants.WinCCUAUserArchivePrefix, StringComparison.OrdinalIgnoreCase))
                         tableAttr.InnerText = tableName.Table;
                     else
-                        tableAttr.InnerText = "UA#" + tableName.Table;
+                        tableAttr.InnerText = WinccuaConstants.WinCCUAUserArchivePrefix + tableName.Table;
                 }
                 else
                     tableAttr.InnerText = String.Empty;
@@ -216,7 +216,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                 }
 
                 XmlElement triggerGroup = doc.CreateElement("Group");
-                triggerGroup.SetAttribute("Name", "!!123TriggerProvider123!!");
+                triggerGroup.SetAttribute("Name", WinccuaConstants.GroupAttribute);
 
                 XmlNode triggerGroupCondition = TriggerProvider.WriteTriggerGroupNode(settingsCoreObject) as XmlNode;
                 if (triggerGroupCondition != null)
@@ -375,7 +375,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     if (activeConsumer.ActiveConsumer == ActiveConsumerView.Where)
                     {
                         dataDesc.SetAttribute("WhereStatement", Convert.ToString(-1, CultureInfo.CreateSpecificCulture("en-US")));
-                        dataColumn.InnerText = columnName.ColumnName + " (Where)";
+                        dataColumn.InnerText = columnName.ColumnName + WinccuaConstants.WhereCondition;
                     }
                     if (activeConsumer.ActiveConsumer == ActiveConsumerView.Delete)
                     {
@@ -432,10 +432,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     XmlElement rootConfig = doc.CreateElement("GroupSQLConsumerSetting");
 
                     XmlElement tableAttr = doc.CreateElement("TableName");
-                    if (tableName.Table.StartsWith("UA#", StringComparison.OrdinalIgnoreCase))
+                    if (tableName.Table.StartsWith(WinccuaConstants.WinCCUAUserArchivePrefix, StringComparison.OrdinalIgnoreCase))
                         tableAttr.InnerText = tableName.Table;
                     else
-                        tableAttr.InnerText = "UA#" + tableName.Table;
+                        tableAttr.InnerText = WinccuaConstants.WinCCUAUserArchivePrefix + tableName.Table;
 
                     XmlElement schemaAttr = doc.CreateElement("Schema");
                     schemaAttr.InnerText = schemaName.Schema;

@@ -141,9 +141,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     {
                         string tableName = xmlDoc.GetElementsByTagName("TableName")[0].InnerText;
                         if (!String.IsNullOrEmpty(tableName) &&
-                            tableName.StartsWith("UA#", StringComparison.OrdinalIgnoreCase))
+                            tableName.StartsWith(WinccuaConstants.WinCCUAUserArchivePrefix, StringComparison.OrdinalIgnoreCase))
                         {
-                            iTable.Table = tableName.Remove(0, "UA#".Length);
+                            iTable.Table = tableName.Remove(0, WinccuaConstants.WinCCUAUserArchivePrefix.Length);
                         }
                         else
                         {
@@ -321,9 +321,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                         XmlNode xmlNodeTmp = xmlDoc.GetElementsByTagName("DataDescConsumerSQL")[0];
                         if (xmlNodeTmp.Attributes["WhereStatement"] != null && xmlNodeTmp.Attributes["WhereStatement"].Value == Convert.ToString(-1, CultureInfo.CreateSpecificCulture("en-US")))
                         {
-                            if (!String.IsNullOrEmpty(iColumnName.ColumnName) && iColumnName.ColumnName.EndsWith(" (Where)"))
+                            if (!String.IsNullOrEmpty(iColumnName.ColumnName) && iColumnName.ColumnName.EndsWith(WinccuaConstants.WhereCondition))
                             {
-                                iColumnName.ColumnName = iColumnName.ColumnName.Remove(iColumnName.ColumnName.Length - " (Where)".Length, " (Where)".Length);
+                                iColumnName.ColumnName = iColumnName.ColumnName.Remove(iColumnName.ColumnName.Length - WinccuaConstants.WhereCondition.Length, WinccuaConstants.WhereCondition.Length);
                             }
                             iActiveConsumer.ActiveConsumer = ActiveConsumerView.WhereStatementMode;
                             iDeleteStatement.DeletePossible = false;
@@ -442,9 +442,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Common
                     {
                         string tableName = xmlDoc.GetElementsByTagName("TableName")[0].InnerText;
                         if (!String.IsNullOrEmpty(tableName) &&
-                            tableName.StartsWith("UA#", StringComparison.OrdinalIgnoreCase))
+                            tableName.StartsWith(WinccuaConstants.WinCCUAUserArchivePrefix, StringComparison.OrdinalIgnoreCase))
                         {
-                            iTableName.Table = tableName.Remove(0, "UA#".Length);
+                            iTableName.Table = tableName.Remove(0, WinccuaConstants.WinCCUAUserArchivePrefix.Length);
                         }
                         else
                         {

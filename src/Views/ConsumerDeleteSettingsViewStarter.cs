@@ -210,7 +210,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 if (bIsConnectionAvail && dataPointcoreObj != null && dataPointcoreObj.GetAttributeSet(typeof(IColumnName), false) != null && ctrl.ColumnNameAdapter != null && ctrl.DatatypeAdapter != null)
                 {
                     ctrl.ColumnNameAdapter.PropertyValue = (dataPointcoreObj.GetAttributeSet(typeof(IColumnName), false) as IColumnName).ColumnName;
-                    ctrl.DatatypeAdapter.PropertyValue = "OLE/Binary Automation string (VT_BSTR)";
+                    ctrl.DatatypeAdapter.PropertyValue = WinccuaConstants.BstrString;
                 }
                 if (ctrl != null && propertyContainerbase != null)
                 {
@@ -229,7 +229,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                     if (ctrl.ColumnNameAdapter != null && propertyContainerbase[ICoreAttributes.NAME] != null && consumerConfigContainer != null && consumerConfigContainer[IDeleteStatement.DELETE_POSSIBLE] != null
                         && Convert.ToBoolean(consumerConfigContainer[IDeleteStatement.DELETE_POSSIBLE].PropertyValue, CommonConstants.FormatProviderCultureInfo)
                         && !String.IsNullOrEmpty(Convert.ToString(ctrl.ColumnNameAdapter.PropertyValue, CommonConstants.FormatProviderCultureInfo)))
-                        propertyContainerbase[ICoreAttributes.NAME].PropertyValue = Convert.ToString(ctrl.ColumnNameAdapter.PropertyValue, CommonConstants.FormatProviderCultureInfo) + " (Delete)";
+                        propertyContainerbase[ICoreAttributes.NAME].PropertyValue = Convert.ToString(ctrl.ColumnNameAdapter.PropertyValue, CommonConstants.FormatProviderCultureInfo) + WinccuaConstants.DeleteCondition;
                     else if (propertyContainerbase[ICoreAttributes.NAME] != null)
                         propertyContainerbase[ICoreAttributes.NAME].PropertyValue = string.Empty;
                 }

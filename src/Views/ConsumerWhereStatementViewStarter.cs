@@ -189,7 +189,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                     {
                         string colName = Convert.ToString(ctrl.ColumnsComboLocalAdap.PropertyValue, CommonConstants.FormatProviderCultureInfo);
                         if (!String.IsNullOrEmpty(colName))
-                            propertyContainer[ICoreAttributes.NAME].PropertyValue = colName + " (Where)";
+                            propertyContainer[ICoreAttributes.NAME].PropertyValue = colName + WinccuaConstants.WhereCondition;
                         else
                             propertyContainer[ICoreAttributes.NAME].PropertyValue = string.Empty;
                     }

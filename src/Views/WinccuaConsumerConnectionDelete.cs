@@ -92,7 +92,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 this.m_DatatypeAdapter = new DatatypeComboBoxAdapter(this.m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IDataType.DataType"]);
 
                 // Initial the Datatype
-                this.m_DatatypeAdapter.PropertyValue = "OLE/Binary Automation string (VT_BSTR)";
+                this.m_DatatypeAdapter.PropertyValue = WinccuaConstants.BstrString;
 
                 this.m_DeleteValueTextBoxFacade = new TextBoxFacade(this.DeleteValueTextBox);
                 this.m_DeleteValueTextBoxFacade.Adapter = this.m_ColumnNameAdapter;
@@ -102,7 +102,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                     && ((ActiveConsumerView)this.m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IActiveConsumer.ActiveConsumer"].PropertyValue) == ActiveConsumerView.Datasel)
                 {
                     // Initial the Datatype
-                    this.m_DatatypeAdapter.PropertyValue = "OLE/Binary Automation string (VT_BSTR)";
+                    this.m_DatatypeAdapter.PropertyValue = WinccuaConstants.BstrString;
 
                     // Initial the ColumnName
                     if (this.m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IColumnName.ColumnName"] != null)
@@ -125,7 +125,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 else
                 {
                     this.m_DeleteCheckBoxAdapter.PropertyValue = false;
-                    this.m_ColumnNameAdapter.PropertyValue = "660";
+                    this.m_ColumnNameAdapter.PropertyValue = WinccuaConstants.DeleteDefaultValue;
                 }
 
                 // Refresh the attribute Name of name when the IsDelete is changed.
@@ -225,7 +225,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                 if (this.m_PropertyContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"] != null)
                 {
                     string strName = Convert.ToBoolean(this.m_DeleteCheckBoxAdapter.PropertyValue, CultureInfo.CreateSpecificCulture("en-US")) == true && string.IsNullOrEmpty(this.DeleteValueTextBox.Text.Trim()) == false
-                         ? this.DeleteValueTextBox.Text + " (Delete)" : string.Empty;
+                         ? this.DeleteValueTextBox.Text + WinccuaConstants.DeleteCondition : string.Empty;
                     this.m_PropertyContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"].PropertyValue = strName;
                 }
             }
@@ -243,9 +243,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
             {
                 if (Convert.ToString(this.m_ColumnNameAdapter.PropertyValue, CommonConstants.FormatProviderCultureInfo).Equals(deleteValue) == false)
                 {
-                    if (!string.IsNullOrEmpty(deleteValue) && deleteValue.Contains(" (Delete)") == false)
+                    if (!string.IsNullOrEmpty(deleteValue) && deleteValue.Contains(WinccuaConstants.DeleteCondition) == false)
                     {
-                        this.m_PropertyContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"].PropertyValue = deleteValue + " (Delete)";
+                        this.m_PropertyContainer["Siemens.Automation.ObjectFrame.ICoreAttributes.Name"].PropertyValue = deleteValue + WinccuaConstants.DeleteCondition;
                     }
                     else
                     {

@@ -89,7 +89,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.WinCCUA.Views
                         }
 
                         // Initial the schema for value ' dbo'
-                        consumerPropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ISchemaName.Schema"].PropertyValue = "dbo";
+                        consumerPropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ISchemaName.Schema"].PropertyValue = WinccuaConstants.DefaultSchema;
                     }
                 }
 

@@ -88,7 +88,7 @@ public class WinccuaGroupSetting : Siemens.Automation.UI.Controls.UserControl
         // in order to avoid problems with SQL compact (default value <unbenannt>) we set schema to dbo at this point of creation
         if (m_PropertyContainer != null && m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ISchemaName.Schema"] != null)
         {
-            m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ISchemaName.Schema"].PropertyValue = "dbo";
+            m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ISchemaName.Schema"].PropertyValue = WinccuaConstants.DefaultSchema;
         }
 
         m_GroupSettings = new Settings(m_WorkingContext, m_CoreObject, "WinCCUA_SettingsResX");
