@@ -67,9 +67,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views
             SqlConnectionStringBuilder builder = ServerConnectionManager.SingletonInstance.SetFieldsOfConnectionString(ConnectionString);
             if (builder != null)
             {
-                UserTextBox.Text = builder.UserID;
-                PasswordTextBox.Text = builder.Password;
-                m_WindowsAuthenticationAdapter.PropertyValue = builder.IntegratedSecurity;
+                ShowCredentials(builder);
             }
 
             m_ServerNameAdapter.PropertyChanged += Credentials_Changed;
@@ -164,12 +162,20 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Views
             // the fields take the typed values; the typed string, written last, is the one that stays
             if (builder != null)
             {
-                UserTextBox.Text = builder.UserID;
-                PasswordTextBox.Text = builder.Password;
-                m_WindowsAuthenticationAdapter.PropertyValue = builder.IntegratedSecurity;
+                ShowCredentials(builder);
                 m_ServerNameAdapter.PropertyValue = builder.DataSource;
             }
             m_ConnectionStrAdapter.PropertyValue = typed;
+        }
+
+        /// <summary>
+        /// Shows the user, the password and the authentication of a connection string.
+        /// </summary>
+        private void ShowCredentials(SqlConnectionStringBuilder builder)
+        {
+            UserTextBox.Text = builder.UserID;
+            PasswordTextBox.Text = builder.Password;
+            m_WindowsAuthenticationAdapter.PropertyValue = builder.IntegratedSecurity;
         }
 
         #endregion
